@@ -20,6 +20,7 @@ public class DisplayAnimal : MonoBehaviour {
 		if (Global.CardID != -1) {
 			cardAnimalId = Global.CardID;
 		}
+		linkBundle = linkBundle + cardAnimalId;
 		foreach (Global.linkThu v in Global.listUrlCardAndroid)
 		{
 			Debug.Log ("id:" + cardAnimalId + "--- idLT" + v.id.ToString ());
@@ -49,8 +50,6 @@ public class DisplayAnimal : MonoBehaviour {
 		}
 
 
-
-		linkBundle = linkBundle + cardAnimalId;
 		Show ();
 	}
 

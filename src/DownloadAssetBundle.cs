@@ -25,6 +25,7 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
     public int Version = 1;
     public bool isUpdate = false;
     public Vector3 normalScale;
+    public LoadingScript loading;
 
     // Use this for initialization
     void Start()
@@ -67,7 +68,9 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
 
     private IEnumerator DownLoadModel()
     {
+        loading.AddCount();
         yield return StartCoroutine(AssetBundleObj.DownLoadZip(linkBundle, id + "cache", isUpdate));
+        loading.MinusCount();
         print("down xong");
     }
 
@@ -104,6 +107,7 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
                 mBundleInstance.transform.localScale = normalScale;
                 Debug.Log(normalScale.x + " : ssss");
             }
+            ControlTarget.Target = mBundleInstance;
             ControlTarget.PlaySound();
             showeffect.Show();
         }
@@ -122,11 +126,13 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
                 mBundleInstance.SetActive(false);
             }
             mBundleInstance.transform.localScale = normalScale;
+            ControlTarget.ResetSize();
         }
     }
 
     private IEnumerator loadModel3()
     {
+        yield return StartCoroutine(DownLoadModel());
 
         yield return StartCoroutine(AssetBundleObj.LoadZip(linkBundle, id + "cache", Version));
         AssetBundle bundle = AssetBundleObj.getAssetBundle(linkBundle, Version);

@@ -34,7 +34,7 @@ namespace UnityEngine
 				byte[] data = File.ReadAllBytes(file);
 				string name = Path.GetFileNameWithoutExtension(file);
 				if (typeof(T) == typeof(AudioClip)) o = AudioClip.FromWav(name, data);
-				else if (typeof(T) == typeof(Texture2D)) o = new Texture2D { name = name, width = Png.Width(data, 16), height = Png.Width(data, 20) };
+				else if (typeof(T) == typeof(Texture2D)) o = new Texture2D(Png.Width(data, 16), Png.Width(data, 20)) { name = name };
 				else o = new TextAsset { name = name, text = Encoding.UTF8.GetString(data) };
 				cache[key] = o;
 			}
@@ -44,7 +44,11 @@ namespace UnityEngine
 
 	public class TextAsset : Object { public string text; }
 
-	public class Texture2D : Object { public int width; public int height; }
+	public class Texture2D : Object
+	{
+		public int width, height;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+	}
 
 	public class Sprite : Object
 	{

@@ -69,7 +69,8 @@ namespace UnityEngine
 			Player.Refresh(this);
 		}
 
-		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
+		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
@@ -79,6 +80,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new()
 		{
 			var c = new T { gameObject = this };
+			Player.Defaults(c);
 			components.Add(c);
 			Player.Refresh(this);
 			return c;
@@ -444,6 +446,23 @@ namespace UnityEngine
 					bool serialized = engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 					if (!serialized || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map));
+				}
+		}
+
+		/// <summary>A script's serialized fields as a scene holds them: strings empty, lists, arrays and events made.</summary>
+		internal static void Defaults(Component c)
+		{
+			if (c.GetType().Assembly == typeof(Object).Assembly) return;
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.GetValue(c) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) || typeof(Events.UnityEvent).IsAssignableFrom(ft)
+						|| ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft))
+						f.SetValue(c, Activator.CreateInstance(ft));
 				}
 		}
 

@@ -134,7 +134,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene { public string name; }
+	public struct Scene
+	{
+		public string name;
+		public GameObject[] GetRootGameObjects() { return Player.roots.ToArray(); }
+	}
 
 	public static class SceneManager
 	{

@@ -1,0 +1,7 @@
+namespace Host
+{
+	public static class ExerciseScene
+	{
+		public static void Build() { }
+	}
+}

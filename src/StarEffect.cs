@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class StarEffect : MonoBehaviour {
+
+	public ParticleSystem effect;
+
+	public void Play () {
+		effect.Play ();
+	}
+}
