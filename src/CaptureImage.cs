@@ -64,5 +64,9 @@ public class CaptureImage : MonoBehaviour
 
 	void LateUpdate ()
 	{
+		if (takeHiResShot) {
+			takeHiResShot = false;
+			TakePicture ();
+		}
 	}
 }

@@ -50,6 +50,7 @@ public class PlaySpriteAuto : MonoBehaviour
 					}
 
 				}
+				GetComponent<Image> ().sprite = _sprites [_currentNumber];
 
 				if (timeLoop == 0) {
 					

@@ -30,7 +30,7 @@ public class PopupBox : MonoBehaviour {
 		callbackFct = mycallback;
 	}
 
-    void OnDestroy()
+    void OnDisable()
     {
 		if (callbackFct != null) {
 			callbackFct ();

@@ -122,7 +122,7 @@ public class RequestHttp : MonoBehaviour {
 		Debug.Log (testData);
 
 		string getAnimalFromCodeActivated = "[{\"name\":\"son\",\"age\":21,\"hobby\":[\"baseball\",\"car\"]},{\"name\":\"daughter\",\"age\":18,\"hobby\":[\"shopping\",\"tv game\"]},{\"name\":\"daddy\",\"age\":42,\"hobby\":[\"car\",\"fishing\"]}]";
-		IList curV1 = (IList)Newtonsoft.Json.JsonConvert.DeserializeObject("[" + this.testData + "]");
+		IList curV1 = (IList)Json.Deserialize("[" + this.testData + "]");
 
 		foreach (IDictionary curVehicle in curV1) {
 			
