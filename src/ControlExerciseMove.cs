@@ -161,7 +161,7 @@ public class ControlExerciseMove : MonoBehaviour {
 
 	/// <summary>
 	/// A step of a stage other than the one shown before opens with the loading canvas, and starts
-	/// when it has faded.
+	/// when it has faded, unless Next or Back moved on meanwhile.
 	/// </summary>
 	void Show (int step) {
 		string before = current < 0 ? null : stages [current];
@@ -171,7 +171,11 @@ public class ControlExerciseMove : MonoBehaviour {
 		}
 		if (stages [step] != null && stages [step] != before) {
 			loadingCanvas.SetText (stages [step]);
-			loadingCanvas.Show (Begin);
+			loadingCanvas.Show (() => {
+				if (current == step) {
+					Begin ();
+				}
+			});
 		} else {
 			Begin ();
 		}
