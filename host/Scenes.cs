@@ -95,6 +95,8 @@ namespace Host
 			var anim = Add<Animation>(m);
 			foreach (string clip in new[] { "idle", "walk", "jump" }) anim.AddClip(new AnimationClip(), clip);
 			var md = Add<ModelDetect>(m);
+			md.anim = anim;
+			md.states.AddRange(new[] { "idle", "walk", "jump" });
 			md.audio = Audio(m);
 			md.audioAppear = Audio(m);
 			md.sound = Clip("model/" + name + "/sound");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
@@ -104,8 +105,13 @@ public class ControlExerciseMove : MonoBehaviour {
 			int stt = ++total;
 			Add ("WRITE IT", phonics, () => {
 				SetPhonics (2, stt);
+				// SAY IT, on the same panel, may leave the letters hidden and its gift buttons shown.
+				phonics.dropSlot.gameObject.SetActive (true);
+				phonics.GetComponent<SelectGifts> ().next.gameObject.SetActive (false);
+				phonics.GetComponent<SelectGifts> ().back.gameObject.SetActive (false);
 				phonics.ResetData ();
-				phonics.ActivePhonics ();
+				// The letters are coloured once their tiles have started (grey at their start).
+				StartCoroutine (NextFrame (phonics.ActivePhonics));
 			});
 		}
 		for (int i = 0; i < dtBS.Length; i++) {
@@ -184,5 +190,10 @@ public class ControlExerciseMove : MonoBehaviour {
 	void Begin () {
 		panels [current].gameObject.SetActive (true);
 		starts [current] ();
+	}
+
+	IEnumerator NextFrame (Action action) {
+		yield return null;
+		action ();
 	}
 }

@@ -42,7 +42,9 @@ public class DataToBuildingSentenceClick : MonoBehaviour {
 
     public void DataToSentenceClick()
     {
-        // A fresh line is made on every call, and old words and lists are never cleared here.
+        // Words, lists and line width from an earlier showing are cleared before a fresh line.
+        foreach (Transform child in dropSlot) Destroy(child.gameObject);
+        ansSentence.Clear(); clickAudio.Clear(); clickImg.Clear(); answer = string.Empty; _widthLine = 0;
         createNewLine();
         ControlEx = GameObject.FindGameObjectWithTag("ControlExercise").GetComponent<ControlExerciseMove>();
         for (int i = 0; i < ControlEx.dtW.Length; i++)

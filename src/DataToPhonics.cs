@@ -308,7 +308,7 @@ public class DataToPhonics : MonoBehaviour
                        GetComponent<SelectGifts>().RestartGift2();
                    }));
             };
-            // The last stage ends the question and moves on. fin is never reset in this class.
+            // The last stage ends the question and moves on. ClearData resets fin.
             _wordP2.GetComponent<PhonicText>().completeCallback3 = delegate
             {
                 Debug.Log("END");
@@ -366,7 +366,7 @@ public class DataToPhonics : MonoBehaviour
         dropSlot.gameObject.SetActive(false);
         img.transform.DOScale(0, 0f);
 
-        foreach (PhonicText pt in dropSlot.GetComponentsInChildren<PhonicText>())
+        foreach (PhonicText pt in dropSlot.GetComponentsInChildren<PhonicText>(true))
         {
             if (pt._isAnim == true)
             {
@@ -694,8 +694,8 @@ public class DataToPhonics : MonoBehaviour
     }
 
     /// <summary>
-    /// Only lists filled by mode 2 are cleared. charpos, images and objectsTween keep growing
-    /// across questions.
+    /// charpos and images keep growing across questions; the tiles and the finished flag of an
+    /// earlier showing are cleared.
     /// </summary>
     public void ClearData()
     {
@@ -714,6 +714,7 @@ public class DataToPhonics : MonoBehaviour
         }
 
         word = string.Empty;
+        objectsTween.Clear(); fin = false;
         chars.Clear();
         sounds.Clear();
         vowels.Clear();

@@ -132,6 +132,7 @@ public class ExerciseToData : MonoBehaviour {
 
                 // Answer ids are compared as strings, so right must be "1", "2" or "3".
                 right = data.correct;
+                typeExercise = data.anstype;
 
                 switch (data.anstype)
                 {
@@ -161,6 +162,7 @@ public class ExerciseToData : MonoBehaviour {
                         ans2.text = data.ans2;
                         break;
                     case "quest_image":
+                        questImage.gameObject.SetActive(false);
                         //Dap an
                         LoadImage(ans1url, data.ans1url);
                         LoadImage(ans2url, data.ans2url);
@@ -196,7 +198,6 @@ public class ExerciseToData : MonoBehaviour {
         {
 		case "questAudio":
 			questAudio = resource;
-			audioEx.Play();
 			break;
 		case "ans1audiourl":
 			ans1audiourl = resource;

@@ -470,7 +470,7 @@ namespace UnityEngine
 		{
 			Object o = v as Object;
 			if (!ReferenceEquals(o, null)) { Object r; return map.TryGetValue(o, out r) ? r : o; }
-			if (v is Events.UnityEvent) return ((Events.UnityEvent)v).Copy();
+			if (v is Events.UnityEvent) return ((Events.UnityEvent)v).Copy(map);
 			if (v is Array)
 			{
 				var a = (Array)((Array)v).Clone();

@@ -77,10 +77,13 @@ namespace UnityEngine.Events
 		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (var call in persistent.Concat(listeners).ToArray()) call(); }
 
-		internal UnityEvent Copy()
+		/// <summary>Instantiate's copy: listeners on objects inside the copied tree call the copies.</summary>
+		internal UnityEvent Copy(Dictionary<Object, Object> map)
 		{
 			var e = (UnityEvent)Activator.CreateInstance(GetType());
-			e.persistent.AddRange(persistent);
+			Object to;
+			foreach (var c in persistent)
+				e.persistent.Add(c.Target is Object && map.TryGetValue((Object)c.Target, out to) ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), to, c.Method) : c);
 			return e;
 		}
 	}

@@ -29,6 +29,8 @@ public class CameraTests
 		Game.NewCache();
 		string first = Game.Play("scene Main", "track 1", "wait 0.5");
 		Assert.Contains("bundle 1 -> ", first);
+		Assert.Equal("Loading: 0/1", Shell.Find("Loader/Text").GetComponent<Text>().text);
+		Assert.False(Shell.Find("Loader").activeSelf);
 		Assert.Contains("[sound] Dog(Clone): appear", first);
 		Assert.Contains("[sound] Dog(Clone): sound", first);
 		Assert.Equal(ControlTarget.Target, Model("Card1"));
