@@ -508,7 +508,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Write(message, LogType.Log); }
 		public static void LogWarning(object message) { Write(message, LogType.Warning); }
-		public static void LogError(object message) { Write(message, LogType.Error); }
 		public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace); }
 
 		static void Write(object message, LogType type, string stack = "")
@@ -556,7 +555,6 @@ namespace UnityEngine
 	{
 		static Dictionary<string, string> values = new Dictionary<string, string>();
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static string GetString(string key) { string v; return values.TryGetValue(key, out v) ? v : ""; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void Save() { }
 	}
@@ -576,7 +574,6 @@ namespace UnityEngine
 		internal static void NextFrame() { down = held && !wasHeld; up = !held && wasHeld; wasHeld = held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
