@@ -349,15 +349,7 @@ namespace UnityEngine
 		static void DestroyNow(Object o)
 		{
 			if (o.destroyed) return;
-			var go = o as GameObject;
-			if (go == null)
-			{
-				var c = (Component)o;
-				c.destroyed = true;
-				if (c is MonoBehaviour) { var mb = (MonoBehaviour)c; mb.StopAllCoroutines(); if (mb.onEnabled) Send(mb, "OnDisable"); Send(mb, "OnDestroy"); }
-				c.gameObject.components.Remove(c);
-				return;
-			}
+			var go = (GameObject)o;
 			var all = new List<GameObject>();
 			Walk(go, all.Add);
 			foreach (var g in all)
