@@ -158,6 +158,8 @@ public class ExerciseToData : MonoBehaviour {
 
 
                         //Dap an
+                        ans1url.overrideSprite = null;
+                        ans2url.overrideSprite = null;
                         ans1.text = data.ans1;
                         ans2.text = data.ans2;
                         break;

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Host;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -188,6 +190,31 @@ public class LessonTests
 		Assert.Equal(1, Score(1).score);
 		Assert.DoesNotContain("wrong", Game.Play("click Answer2"));
 		Assert.Equal(1, Score(1).score);
+	}
+
+	[Fact]
+	public void ATextQuestionAfterAPictureQuestionShowsNoAnswerPictures()
+	{
+		string shipped = Path.Combine(AppContext.BaseDirectory, "Resources"), resources = Directory.CreateTempSubdirectory("resources").FullName;
+		foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(f.Replace(shipped, resources)));
+			File.Copy(f, f.Replace(shipped, resources));
+		}
+		var lesson = JObject.Parse(File.ReadAllText(Path.Combine(resources, "data", "1.json")));
+		lesson["dtE"] = new JArray(lesson["dtE"].Reverse());
+		File.WriteAllText(Path.Combine(resources, "data", "1.json"), lesson.ToString());
+		Environment.SetEnvironmentVariable("STANDIN_RESOURCES", resources);
+		try
+		{
+			Step(1, "click Answer2", "wait 4");
+			Assert.Equal("What is this?", Get<Text>("Practice/Question").text);
+			Assert.Null(Get<Image>("Answer1").overrideSprite);
+			Assert.Null(Get<Image>("Answer2").overrideSprite);
+			Game.Play("click Back");
+			Assert.Equal("cat", Get<Image>("Answer1").overrideSprite.name);
+		}
+		finally { Environment.SetEnvironmentVariable("STANDIN_RESOURCES", null); }
 	}
 
 	[Fact]
