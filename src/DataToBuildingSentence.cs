@@ -257,7 +257,8 @@ public class DataToBuildingSentence : MonoBehaviour {
         }
         audioEx.clip = _audio2;
         audioEx.Play();
-        yield return new WaitForSeconds(audioEx.clip.length);
+        if (audioEx.clip != null)
+            yield return new WaitForSeconds(audioEx.clip.length);
         Debug.Log("Chuyen Sentence vao day!!!!!!!");
         // Called only after both clips have played.
         _cbCorrect();

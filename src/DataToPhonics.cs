@@ -88,20 +88,17 @@ public class DataToPhonics : MonoBehaviour
 
                 chars.Add(_c);
                 sounds.Add(_s);
+                // A letter with no vowel entry, or a null one, keeps a null flag: a consonant.
+                string _vowel = null;
                 if (i < dp.vowels.Length && dp.vowels[i] != null)
                 {
-                    string _vowel = dp.vowels[i];
+                    _vowel = dp.vowels[i];
                     vowels.Add(_vowel);
                 }
 
-                // chars[i] indexes the accumulated list, not dp.chars. This matches the current
-                // letter only while dtP holds a single entry, since a second entry would restart i
-                // at 0.
-                word += chars[i].ToString();
-                // vowels[i] needs a vowel entry for every letter. If dp.vowels is shorter or holds
-                // a null, nothing is added and this index can run past the list.
-                CreateChar(chars[i], sounds[i], vowels[i]);
-                Debug.Log("Word: " + word + " - vowel: " + vowels[i]);
+                word += _c;
+                CreateChar(_c, _s, _vowel);
+                Debug.Log("Word: " + word + " - vowel: " + _vowel);
             }
         }
 

@@ -74,11 +74,9 @@ public class DataToPhonics2 : MonoBehaviour
 
                 chars.Add(_c);
                 sounds.Add(_s);
-                // chars[i] uses the accumulated list. It matches the current letter only while dtP
-                // has a single entry.
-                word += chars[i].ToString();
+                word += _c;
                 // Every tile is added to objectsTween and is later scattered by SetDotween.
-                CreateChar(chars[i], sounds[i]);
+                CreateChar(_c, _s);
                 Debug.Log("Word: " + word);
             }
         }
@@ -248,9 +246,8 @@ public class DataToPhonics2 : MonoBehaviour
             Destroy(child.gameObject);
         }
 
-        // objectsTween is not cleared here, so tiles from earlier questions stay in the list after
-        // they are destroyed.
         word = string.Empty;
+        objectsTween.Clear();
         chars.Clear();
         sounds.Clear();
         this.gameObject.GetComponent<TotalWordPhonics>().totalText.text = string.Empty;

@@ -14,6 +14,7 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
     private GameObject mBundleInstance = null;
 
     private bool mAttached = false;
+    private bool mLoading = false;
 
     public string id = "7_2";
 
@@ -97,7 +98,8 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
 
         if (!mAttached && mBundleInstance == null)
         {
-            StartCoroutine(loadModel3());
+            if (!mLoading)
+                StartCoroutine(loadModel3());
         }
         else
         {
@@ -132,10 +134,12 @@ public class DownloadAssetBundle : MonoBehaviour, ITrackableEventHandler
 
     private IEnumerator loadModel3()
     {
+        mLoading = true;
         yield return StartCoroutine(DownLoadModel());
 
         yield return StartCoroutine(AssetBundleObj.LoadZip(linkBundle, id + "cache", Version));
         AssetBundle bundle = AssetBundleObj.getAssetBundle(linkBundle, Version);
+        mLoading = false;
 
         if (bundle !=null)
         {

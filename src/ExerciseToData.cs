@@ -351,12 +351,9 @@ public class ExerciseToData : MonoBehaviour {
 			}
 		}
 	}
-	/// <summary>
-	/// Unlike the other answers, this one has no isCorrectClick guard.
-	/// </summary>
 	public void Ans3AudioUrl()
 	{
-		
+		if(!isCorrectClick){
 		idAns = "3";
 		
 		if(idAns == right)
@@ -366,6 +363,7 @@ public class ExerciseToData : MonoBehaviour {
 			Wrong();
 		}
 		Debug.LogWarning("A3------------");
+		}
 	}
 
 	//Show ket qua ding ding da "Hay quas" 

@@ -33,6 +33,7 @@ public class Gift : MonoBehaviour {
 	// Reset animation 
     public void ResetGift()
     {
+        this.transform.DOKill();
         gameObject.SetActive(false);
         this.transform.DOLocalMoveY(3000f, 0f);
         this.transform.DOLocalMoveX(startPosition.x, 0f);

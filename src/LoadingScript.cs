@@ -77,6 +77,7 @@ public class LoadingScript : MonoBehaviour {
 	{
 		count--;
 		if (count == 0) {
+			maxcount = 0;
 			gameObject.SetActive (false);
 		} else {
 			startTime = Time.time;

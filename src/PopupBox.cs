@@ -67,6 +67,7 @@ public class PopupBox : MonoBehaviour {
 			BtnCancelTxt.text = txtCancel;
 		}
 		gameObject.SetActive (true);
+		BtnOk2.onClick.RemoveAllListeners ();
 		BtnOK.onClick.RemoveAllListeners ();
         BtnOK.onClick.AddListener(() =>
 			{

@@ -33,9 +33,4 @@ public class SwipeManager : MonoBehaviour {
 			OnSwipeDetected (swipe);
 		}
 	}
-
-	// The subscribers live in this scene; a new scene subscribes again.
-	void OnDestroy () {
-		OnSwipeDetected = null;
-	}
 }

@@ -16,6 +16,10 @@ public class SwipeScript : MonoBehaviour {
 	void Update () {
 	}
 
+	void OnDestroy () {
+		SwipeManager.OnSwipeDetected -= OnSwipeDetected;
+	}
+
 	private void OnSwipeDetected(Swipe direction){
 		Debug.Log (direction);
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -27,8 +28,9 @@ public class CameraTests
 	public void ScanDownloadsOnceShowsModelSoundEffectAndName()
 	{
 		Game.NewCache();
-		string first = Game.Play("scene Main", "track 1", "wait 0.5");
-		Assert.Contains("bundle 1 -> ", first);
+		string first = Game.Play("scene Main", "track 1", "lose 1", "track 1", "wait 0.5");
+		Assert.Single(first.Split("bundle 1 -> ").Skip(1));
+		Assert.Equal(1, Shell.Find("Card1").transform.childCount);
 		Assert.Equal("Loading: 0/1", Shell.Find("Loader/Text").GetComponent<Text>().text);
 		Assert.False(Shell.Find("Loader").activeSelf);
 		Assert.Contains("[sound] Dog(Clone): appear", first);
@@ -125,7 +127,7 @@ public class CameraTests
 	[Fact]
 	public void SwipesReachTheirEvents()
 	{
-		Game.Play("scene Main", "track 1", "wait 0.5", "lose 1", "track 1", "swipe 0 200");
+		Game.Play("scene Main", "scene Main", "track 1", "wait 0.5", "lose 1", "track 1", "swipe 0 200");
 		Assert.Equal(1.25f, Model("Card1").transform.localScale.x, 3);
 		Game.Play("swipe 0 -200", "swipe 0 -200");
 		Assert.Equal(0.8f, Model("Card1").transform.localScale.x, 3);
@@ -153,7 +155,7 @@ public class CameraTests
 		Game.Play("scene Main", "call Loader LoadingScript.AddCount", "call Loader LoadingScript.MinusCount");
 		Assert.False(Shell.Find("Loader").activeSelf);
 		Game.Play("call Loader LoadingScript.AddCount", "call Loader LoadingScript.AddCount", "call Loader LoadingScript.MinusCount", "wait 0.1");
-		Assert.Equal("Loading: 2/3", Shell.Find("Loader/Text").GetComponent<Text>().text);
+		Assert.Equal("Loading: 1/2", Shell.Find("Loader/Text").GetComponent<Text>().text);
 		Game.Play("wait 31");
 		Assert.Equal("Response time too long!!!", Shell.Find("PopupBox/Content").GetComponent<Text>().text);
 		Game.Play("click PopupBox/OK");
@@ -174,6 +176,8 @@ public class CameraTests
 		Game.Play("click PopupBox/OK2");
 		popup.CreatePopup("Quit?", () => calls.Add("ok"), "Exit", 1);
 		Game.Play("click PopupBox/Cancel");
+		popup.CreatePopup("Saved", "Info", 1);
+		Game.Play("click PopupBox/OK2");
 		Assert.Equal(new[] { "ok", "exit", "cancel", "exit" }, calls);
 	}
 

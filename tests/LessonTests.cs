@@ -95,7 +95,9 @@ public class LessonTests
 		Assert.False(Active("Gift2"));
 		Game.Play("click GiftBack", "wait 1.1");
 		Assert.True(Active("Gift2"));
-		string second = Game.Play("click GiftNext", "wait 1.1", "click Gift1", "wait 12");
+		string second = Game.Play("click GiftNext", "wait 1.1", "click Gift1", "wait 1");
+		Assert.Equal(3000f, Shell.Find("Gift3").transform.localPosition.y);
+		second += Game.Play("wait 11");
 		Assert.Contains("[particles] Stars", second);
 		Assert.Contains("[sound] Phonic(Clone): o", second);
 		Assert.Equal("o", Get<Image>("Phonics/Picture").sprite.name);
@@ -188,12 +190,12 @@ public class LessonTests
 		Assert.Equal(0, Score(1).score);
 		Game.Play("wait 3", "click Answer1");
 		Assert.Equal(1, Score(1).score);
-		Assert.DoesNotContain("wrong", Game.Play("click Answer2"));
+		Assert.DoesNotContain("wrong", Game.Play("click Answer2", "call Practice ExerciseToData.Ans3AudioUrl"));
 		Assert.Equal(1, Score(1).score);
 	}
 
-	[Fact]
-	public void ATextQuestionAfterAPictureQuestionShowsNoAnswerPictures()
+	/// <summary>Plays a copy of the shipped Resources whose lesson the user changed.</summary>
+	static void WithLesson(Action<JObject> change, Action play)
 	{
 		string shipped = Path.Combine(AppContext.BaseDirectory, "Resources"), resources = Directory.CreateTempSubdirectory("resources").FullName;
 		foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
@@ -202,10 +204,17 @@ public class LessonTests
 			File.Copy(f, f.Replace(shipped, resources));
 		}
 		var lesson = JObject.Parse(File.ReadAllText(Path.Combine(resources, "data", "1.json")));
-		lesson["dtE"] = new JArray(lesson["dtE"].Reverse());
+		change(lesson);
 		File.WriteAllText(Path.Combine(resources, "data", "1.json"), lesson.ToString());
 		Environment.SetEnvironmentVariable("STANDIN_RESOURCES", resources);
-		try
+		try { play(); }
+		finally { Environment.SetEnvironmentVariable("STANDIN_RESOURCES", null); }
+	}
+
+	[Fact]
+	public void ATextQuestionAfterAPictureQuestionShowsNoAnswerPictures()
+	{
+		WithLesson(lesson => lesson["dtE"] = new JArray(lesson["dtE"].Reverse()), () =>
 		{
 			Step(1, "click Answer2", "wait 4");
 			Assert.Equal("What is this?", Get<Text>("Practice/Question").text);
@@ -213,8 +222,29 @@ public class LessonTests
 			Assert.Null(Get<Image>("Answer2").overrideSprite);
 			Game.Play("click Back");
 			Assert.Equal("cat", Get<Image>("Answer1").overrideSprite.name);
-		}
-		finally { Environment.SetEnvironmentVariable("STANDIN_RESOURCES", null); }
+		});
+	}
+
+	[Fact]
+	public void WordInTwoEntriesWithAMissingVowelFlagAndAMissingAnswerSoundStillPlay()
+	{
+		WithLesson(lesson =>
+		{
+			lesson["dtP"] = JArray.Parse("[{'soundKey':'dog/dog','chars':['d','o'],'sounds':['dog/d','dog/o'],'vowels':['0']}," +
+				"{'soundKey':'dog/dog','chars':['g'],'sounds':['dog/g'],'vowels':['0']}]");
+			lesson["dtBS"][0]["answerSound"] = "dog/missing";
+		}, () =>
+		{
+			Step(4, "wait 0.5");
+			Assert.Equal("DOG", string.Concat(Shell.Find("Phonics/Letters").GetComponentsInChildren<PhonicText>().Select(t => t.character.text)));
+			Game.Play("drag Letters/Phonic(Clone) Slots/Slot(Clone)#1", "drag Letters/Phonic(Clone) Slots/Slot(Clone)#2", "drag Letters/Phonic(Clone) Slots/Slot(Clone)#3");
+			Assert.Equal(2, Score(4).score);
+			Game.Play("wait 7");
+			foreach (string w in new[] { "This", "is", "a", "dog" })
+				Game.Play("drag " + Word(w) + " DropSlot/Slot(Clone)#" + (Array.IndexOf(new[] { "This", "is", "a", "dog" }, w) + 1));
+			Assert.DoesNotContain("Exception", Game.Play("wait 4"));
+			Assert.True(Active("Result"));
+		});
 	}
 
 	[Fact]
