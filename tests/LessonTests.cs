@@ -32,6 +32,13 @@ public class LessonTests
 		return "DragSlot/Word(Clone)#" + (Array.FindIndex(words, w => w._char == text) + 1);
 	}
 
+	/// <summary>Drags the REVIEW IT words, in this order, into the drop slots from the first.</summary>
+	static void PlaceWords(params string[] texts)
+	{
+		for (int i = 0; i < texts.Length; i++)
+			Game.Play("drag " + Word(texts[i]) + " DropSlot/Slot(Clone)#" + (i + 1));
+	}
+
 	[Fact]
 	public void StagesOpenWithTheLoadingCanvasAndNextAndBackMoveBetweenSteps()
 	{
@@ -136,8 +143,7 @@ public class LessonTests
 		Assert.Equal("Put the words in order.", Get<Text>("Review/Question").text);
 		Assert.Equal(4, Shell.Find("Review/DropSlot").transform.childCount);
 		Assert.Contains("[sound] Word(Clone): dog", Game.Play("click " + Word("dog")));
-		foreach (string w in new[] { "This", "is", "a", "dog" })
-			Game.Play("drag " + Word(w) + " DropSlot/Slot(Clone)#" + (Array.IndexOf(new[] { "This", "is", "a", "dog" }, w) + 1));
+		PlaceWords("This", "is", "a", "dog");
 		Assert.Equal(2, Score(5).score);
 		Assert.True(Active("Review/Smoke1(Clone)"));
 		Assert.Contains("[sound] Review: this_is_a_dog", Game.Play("wait 4"));
@@ -240,8 +246,7 @@ public class LessonTests
 			Game.Play("drag Letters/Phonic(Clone) Slots/Slot(Clone)#1", "drag Letters/Phonic(Clone) Slots/Slot(Clone)#2", "drag Letters/Phonic(Clone) Slots/Slot(Clone)#3");
 			Assert.Equal(2, Score(4).score);
 			Game.Play("wait 7");
-			foreach (string w in new[] { "This", "is", "a", "dog" })
-				Game.Play("drag " + Word(w) + " DropSlot/Slot(Clone)#" + (Array.IndexOf(new[] { "This", "is", "a", "dog" }, w) + 1));
+			PlaceWords("This", "is", "a", "dog");
 			Assert.DoesNotContain("Exception", Game.Play("wait 4"));
 			Assert.True(Active("Result"));
 		});
@@ -251,8 +256,7 @@ public class LessonTests
 	public void AnswerIsCheckedOnlyWhenAllSlotsAreFilledAndWordsMoveBetweenSlots()
 	{
 		Step(5);
-		foreach (var w in new[] { "is", "This", "a" })
-			Game.Play("drag " + Word(w) + " DropSlot/Slot(Clone)#" + (Array.IndexOf(new[] { "is", "This", "a" }, w) + 1));
+		PlaceWords("is", "This", "a");
 		Assert.True(Score(5).isFirst);
 		Assert.Equal("ISTHISA", Get<Inventory>("Review").ans);
 		Assert.Contains("[sound] Review: wrong", Game.Play("drag " + Word("dog") + " DropSlot/Slot(Clone)#4"));
