@@ -115,7 +115,7 @@ public class DataToBuildingSentence : MonoBehaviour {
                         ansSentence.Add(txt);
                         // The expected answer is the words joined with no separator, in their
                         // original order, e.g. "I", "am", "ten" gives "Iamten".
-                        answer += ansSentence[j].ToString();
+                        answer += ansSentence[j];
                         // Records each word's original index so its sound can still be found after
                         // shuffling.
                         sufferList.Add(j);
@@ -167,8 +167,7 @@ public class DataToBuildingSentence : MonoBehaviour {
         // Wrap width for a line of pieces: three times this panel's width less 100, e.g. a 500
         // wide panel gives 1200.
         _wDropSlot = (gameObject.GetComponent<RectTransform>().rect.width-100)*3;
-        GameObject newWordGO = Instantiate(wordPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        GameObject _word = newWordGO;
+        GameObject _word = Instantiate(wordPrefab, Vector3.zero, Quaternion.identity) as GameObject;
         _word.transform.SetParent(newSlotGO.transform, false);
 
         _word.GetComponent<ShuffleText>()._char = ans;
@@ -231,7 +230,7 @@ public class DataToBuildingSentence : MonoBehaviour {
 
     public void LoadAudio(string nameAudio, string path)
     {
-        AudioClip aud = (AudioClip)Resources.Load<AudioClip>("audio/" + path);
+        AudioClip aud = Resources.Load<AudioClip>("audio/" + path);
         switch (nameAudio)
         {
             case "questAudio": questAudio = aud; break;

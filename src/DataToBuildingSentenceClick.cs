@@ -78,7 +78,7 @@ public class DataToBuildingSentenceClick : MonoBehaviour {
                     clickImg.Add(img);
                     // Index j matches only because the lists start empty; leftover entries would
                     // misalign it.
-                    answer += ansSentence[j].ToString();
+                    answer += ansSentence[j];
                     Debug.Log("Answer: " + answer);
                 }
             }
@@ -98,8 +98,7 @@ public class DataToBuildingSentenceClick : MonoBehaviour {
 
         // Here the wrap width is the panel width less 100, with no multiplier.
         _wDropSlot = (gameObject.GetComponent<RectTransform>().rect.width-100);
-        GameObject newWordGO = Instantiate(wordClickPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        GameObject _word = newWordGO;
+        GameObject _word = Instantiate(wordClickPrefab, Vector3.zero, Quaternion.identity) as GameObject;
         _word.transform.SetParent(dropSlot.transform, false);
 
         _word.GetComponent<WordClick>()._char = word;
@@ -136,7 +135,7 @@ public class DataToBuildingSentenceClick : MonoBehaviour {
 
     public void LoadAudio(AudioClip _audio, string path)
     {
-        _audio = (AudioClip)Resources.Load<AudioClip>("audio/" + path);
+        _audio = Resources.Load<AudioClip>("audio/" + path);
         audioEx.clip = _audio;
         audioEx.Play();
     }

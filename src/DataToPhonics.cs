@@ -649,10 +649,7 @@ public class DataToPhonics : MonoBehaviour
 
                 _t.transform.localPosition = Vector3.zero;
 
-                string aa = _t.GetComponent<RectTransform>().anchoredPosition.x.ToString();
-                string blank = " :<==========================>:";
-                string bb = _t.GetComponent<RectTransform>().anchoredPosition.y.ToString();
-                Debug.Log(aa + blank + bb);
+                Debug.Log(_t.GetComponent<RectTransform>().anchoredPosition.x + " :<==========================>:" + _t.GetComponent<RectTransform>().anchoredPosition.y);
             }
 
             // The tiles scatter only after dropSlot returns to its origin, because SetDotween

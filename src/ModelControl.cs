@@ -25,8 +25,7 @@ public class ModelControl : MonoBehaviour,IPointerDownHandler
     int RandomInt()
     {
         // The int overload excludes the maximum, so the result is always a valid index.
-        int rd = Random.Range(0, states.Count);
-        return rd;
+        return Random.Range(0, states.Count);
     }
 
     public void OnClickModel()

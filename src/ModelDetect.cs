@@ -38,8 +38,7 @@ public class ModelDetect : MonoBehaviour,
 
 	private int RandomInt(){
 		// Range excludes the maximum, so the index is 0 to states.Count - 1.
-		int rnd = UnityEngine.Random.Range(0,states.Count);
-		return rnd;
+		return UnityEngine.Random.Range(0,states.Count);
 	}
 		
 

@@ -166,14 +166,12 @@ public class PhonicText : MonoBehaviour,IPointerDownHandler {
 
     void LoadAudio(string path)
     {
-        AudioClip resource = Resources.Load<AudioClip>("audio/" + path);
-        sound.clip = resource;
+        sound.clip = Resources.Load<AudioClip>("audio/" + path);
     }
 
     AudioClip LoadAudioClip(string path)
     {
-        AudioClip resource = Resources.Load<AudioClip>("audio/" + path);
-        return resource;
+        return Resources.Load<AudioClip>("audio/" + path);
     }
 
     //thay mau chu 

@@ -84,8 +84,7 @@ public class WordClick : MonoBehaviour {
 
 	void LoadAudio(string path){
 		// Clips load from Resources/audio/<path>; a missing clip leaves sound.clip null.
-		AudioClip audio = Resources.Load<AudioClip>("audio/"+path);
-		sound.clip = audio;
+		sound.clip = Resources.Load<AudioClip>("audio/"+path);
 		sound.Play();
 	}
 
