@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class ControlManager
 {
-    private static bool isfistTrack = false;
+    private static bool isFirstTrack = false;
     // Use this for initialization
     private void Start()
     {
-        isfistTrack = false;
+        isFirstTrack = false;
         Debug.Log("DA LOAD DC");
     }
 
@@ -15,18 +15,18 @@ public class ControlManager
     {
     }
 
-    public static void setFistTrackFalse()
+    public static void setFirstTrackFalse()
     {
-        isfistTrack = false;
+        isFirstTrack = false;
     }
 
-    public static void setFistTrack()
+    public static void setFirstTrack()
     {
-        isfistTrack = true;
+        isFirstTrack = true;
     }
 
-    public static bool getFistTrack()
+    public static bool getFirstTrack()
     {
-        return isfistTrack;
+        return isFirstTrack;
     }
 }

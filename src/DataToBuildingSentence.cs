@@ -44,7 +44,7 @@ public class DataToBuildingSentence : MonoBehaviour {
     private int randomNumber;
 
 
-    private List<int> sufferList = new List<int>();
+    private List<int> shuffleList = new List<int>();
     public delegate void callback();
     public callback _cbCorrect;
     private float _wDropSlot = -1;
@@ -118,14 +118,14 @@ public class DataToBuildingSentence : MonoBehaviour {
                         answer += ansSentence[j];
                         // Records each word's original index so its sound can still be found after
                         // shuffling.
-                        sufferList.Add(j);
+                        shuffleList.Add(j);
                         Debug.Log("Answer: " + answer);
                     }
                 }
 
         }
         
-        //Suffer sentence 
+        //Shuffle sentence 
         for (int i = 0; i < ansSentence.Count; i++)
         {
             string temp = ansSentence[i];
@@ -135,16 +135,16 @@ public class DataToBuildingSentence : MonoBehaviour {
             ansSentence[i] = ansSentence[rand];
             ansSentence[rand] = temp;
 
-            int tempSuff = sufferList[i];
-            sufferList[i] = sufferList[rand];
-            sufferList[rand] = tempSuff;
+            int tempShuffle = shuffleList[i];
+            shuffleList[i] = shuffleList[rand];
+            shuffleList[rand] = tempShuffle;
         }
 
         for (int i = 0; i < ansSentence.Count; i++)
         {
-            // sufferList maps the shuffled position back to the original index, so each piece gets
+            // shuffleList maps the shuffled position back to the original index, so each piece gets
             // its own word's sound.
-            CreateDragSlot(ansSentence[i], audioWord[sufferList[i]]);
+            CreateDragSlot(ansSentence[i], audioWord[shuffleList[i]]);
             Debug.Log(ansSentence[i]);
 
         }
@@ -297,7 +297,7 @@ public class DataToBuildingSentence : MonoBehaviour {
 
         ansSentence.Clear();
         answer = string.Empty;
-        sufferList.Clear();
+        shuffleList.Clear();
         audioWord.Clear();
 
         gameObject.GetComponent<Inventory>().totalText.text = (string.Empty);

@@ -80,8 +80,8 @@ public class DisplayAnimal : MonoBehaviour {
     void loadModel2( AssetBundle bundle )
     {
 		// load asset
-		UnityEngine.Object manyObj = bundle.LoadAllAssets () [0];
-		mBundleInstance = (GameObject)Instantiate(manyObj);
+		UnityEngine.Object asset = bundle.LoadAllAssets () [0];
+		mBundleInstance = (GameObject)Instantiate(asset);
 		mBundleInstance.transform.localRotation = new Quaternion(mBundleInstance.transform.localRotation.x, 90, mBundleInstance.transform.localRotation.z, mBundleInstance.transform.localRotation.w);
 		mBundleInstance.SetActive (true);
 		if (mBundleInstance.GetComponent<BoxCollider> ()) {

@@ -23,7 +23,7 @@ public class RequestHttp : MonoBehaviour {
 	private float m_CurrentValue = 0;
 
 	public callback Onclick;
-	private string abc3;
+	private string animalsResponse;
 
 	public delegate void callback();
 	public callback responseSuccess;
@@ -112,7 +112,7 @@ public class RequestHttp : MonoBehaviour {
 		string success = "{\"code\":1,\"msg\":\"active success\",\"data\":{\"code_active_id\":\"52\"}}";
 
 		string successCheck = "{\"code\":1,\"msg\":\"active success\",\"data\":{\"code_active_id\":\"52\"}}";
-		abc3 = "{\"code\" : 1, \"email\" : \"user@mail.example\", \"phone\" : \"0100000000\", \"animals\" : [{\"id\" : \"1\", \"name\": \"dog\", \"status\" : \"abc\"},{\"id\" : \"2\", \"name\": \"cat\", \"status\" : \"abc\"}]}";
+		animalsResponse = "{\"code\" : 1, \"email\" : \"user@mail.example\", \"phone\" : \"0100000000\", \"animals\" : [{\"id\" : \"1\", \"name\": \"dog\", \"status\" : \"abc\"},{\"id\" : \"2\", \"name\": \"cat\", \"status\" : \"abc\"}]}";
 		string arr = "[{\"id\" : \"1\", \"name\": \"dog\", \"status\" : \"abc\"},{\"id\" : \"2\", \"name\": \"cat\", \"status\" : \"abc\"},{}]";
 		string reponse = "{\"code\":\"1\",\"msg\":\"active success\",\"data\":{\"code_active_id\":\"52\",\"animals\":[{\"id\":\"1\",\"name\":\"Khủng long\"},{\"id\":\"3\",\"name\":\"Nhu1ec7n xanh\"},{\"id\":\"4\",\"name\":\"Ngu1ef1a\"}]}}";
 		
@@ -122,15 +122,15 @@ public class RequestHttp : MonoBehaviour {
 		Debug.Log (testData);
 
 		string getAnimalFromCodeActivated = "[{\"name\":\"son\",\"age\":21,\"hobby\":[\"baseball\",\"car\"]},{\"name\":\"daughter\",\"age\":18,\"hobby\":[\"shopping\",\"tv game\"]},{\"name\":\"daddy\",\"age\":42,\"hobby\":[\"car\",\"fishing\"]}]";
-		IList curV1 = (IList)Json.Deserialize("[" + this.testData + "]");
+		IList responses = (IList)Json.Deserialize("[" + this.testData + "]");
 
-		foreach (IDictionary curVehicle in curV1) {
+		foreach (IDictionary entry in responses) {
 			
-				IDictionary dataCodeActivated = (IDictionary)curVehicle ["data"];
+				IDictionary dataCodeActivated = (IDictionary)entry ["data"];
 
 
-				IList curV2 = (IList)dataCodeActivated ["animals"];
-				foreach (IDictionary animal in curV2) {
+				IList animals = (IList)dataCodeActivated ["animals"];
+				foreach (IDictionary animal in animals) {
 					string name = (string)animal ["name"];
 					Debug.Log(animal["id"] + " - " + name);
 				}

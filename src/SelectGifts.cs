@@ -78,11 +78,11 @@ public class SelectGifts : MonoBehaviour {
 
         BtnSound.SetActive(false);
         RemoveAllListentGifts();
-        // The gifts are reset and rewired by StartGifts one frame later, inside test().
-        StartCoroutine(test());
+        // The gifts are reset and rewired by StartGifts one frame later, inside ResetAndStartGifts().
+        StartCoroutine(ResetAndStartGifts());
     }
 
-    IEnumerator test(){
+    IEnumerator ResetAndStartGifts(){
         yield return new WaitForEndOfFrame();
         gift1.GetComponent<Gift> ().ResetGift ();
         gift2.GetComponent<Gift> ().ResetGift ();

@@ -5,7 +5,7 @@ public class StartControl : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// Awake runs before any Start in the scene, so this flag is reset before those run.
-		ControlManager.setFistTrackFalse();
+		ControlManager.setFirstTrackFalse();
 	}
 	
 	// Update is called once per frame

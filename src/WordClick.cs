@@ -90,10 +90,10 @@ public class WordClick : MonoBehaviour {
 
 	void LoadImage(Image img,string path){
 		// Images load from the same "audio/" folder as sounds. The sprite covers the whole texture
-		// with a centred pivot, and a missing texture leaves tt null.
-		Texture2D tt = Resources.Load<Texture2D>("audio/"+path);
-		Sprite testSprite =  Sprite.Create(tt,new Rect(0f,0f,tt.width,tt.height), new Vector2(0.5f,0.5f));
-		img.overrideSprite = testSprite;
+		// with a centred pivot, and a missing texture leaves texture null.
+		Texture2D texture = Resources.Load<Texture2D>("audio/"+path);
+		Sprite sprite =  Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height), new Vector2(0.5f,0.5f));
+		img.overrideSprite = sprite;
 	}
 
 	void ActionText(){

@@ -184,8 +184,8 @@ public class CameraTests
 	[Fact]
 	public void SceneStartResetsTheFirstTrackFlag()
 	{
-		ControlManager.setFistTrack();
+		ControlManager.setFirstTrack();
 		Game.Play("scene Main");
-		Assert.False(ControlManager.getFistTrack());
+		Assert.False(ControlManager.getFirstTrack());
 	}
 }
