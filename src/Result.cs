@@ -37,8 +37,8 @@ public class Result : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-        btn1.transform.DOScale(new Vector3(0f, 0f, 0f), 0f);
-        btn2.transform.DOScale(new Vector3(0f, 0f, 0f), 0f);
+        btn1.transform.DOScale(Vector3.zero, 0f);
+        btn2.transform.DOScale(Vector3.zero, 0f);
         btn1.SetActive(false);
         btn2.SetActive(false);
 
@@ -115,7 +115,7 @@ public class Result : MonoBehaviour {
 
         if (numberGold == countGold)
         {
-            panelGold.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).OnComplete(()=>
+            panelGold.transform.DOScale(Vector3.one, 0.5f).OnComplete(()=>
             {
                 panelSilver.transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.5f).OnComplete(beginSilverCount);
                 ShowBtnSound();
@@ -148,7 +148,7 @@ public class Result : MonoBehaviour {
 
         if (numberSilver == countSilver)
         {
-            panelSilver.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).OnComplete(EndGame);
+            panelSilver.transform.DOScale(Vector3.one, 0.5f).OnComplete(EndGame);
             Debug.Log("END");
         }
         else
@@ -173,10 +173,10 @@ public class Result : MonoBehaviour {
         
         // Each button grows over a random 0.7 to 1.7 seconds, so the two appear at different
         // moments.
-        btn1.transform.DOScale(new Vector3(1f, 1f, 1f), UnityEngine.Random.Range(0.7f, 1.7f)).OnComplete(()=> {btn1.SetActive(true);
+        btn1.transform.DOScale(Vector3.one, UnityEngine.Random.Range(0.7f, 1.7f)).OnComplete(()=> {btn1.SetActive(true);
         ShowBtnSound();
         });
-        btn2.transform.DOScale(new Vector3(1f, 1f, 1f), UnityEngine.Random.Range(0.7f, 1.7f)).OnComplete(() => { btn2.SetActive(true);
+        btn2.transform.DOScale(Vector3.one, UnityEngine.Random.Range(0.7f, 1.7f)).OnComplete(() => { btn2.SetActive(true);
         ShowBtnSound();
         });
     }

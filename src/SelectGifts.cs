@@ -16,7 +16,7 @@ public class SelectGifts : MonoBehaviour {
     public AudioSource aud, aud2;
     public AudioClip fly,click,appear, sayafterme;
     int count;
-    Vector3 centerPos = new Vector3 (0f,0f,0f);
+    Vector3 centerPos = Vector3.zero;
 
     public GameObject BtnSound;
 
